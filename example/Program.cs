@@ -18,21 +18,20 @@ Application.quitting += () => quit = true;
 display.Start();
 
 // Each frame line with the pixels (W, H, VALUE) listed under it; lines starting with # are comments.
-var frames = new List<(string line, List<int[]> pixels)>();
+var frames = new List<(string line, string[] words, List<int[]> pixels)>();
 foreach (string line in File.ReadLines(args[0]))
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0 || words[0].StartsWith('#'))
         continue;
     if (words[0] == "frame")
-        frames.Add((line, new List<int[]>()));
+        frames.Add((line, words, new List<int[]>()));
     else
         frames[^1].pixels.Add(words.Select(int.Parse).ToArray());
 }
 
-foreach (var (line, pixels) in frames)
+foreach (var (line, words, pixels) in frames)
 {
-    string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     Array.Fill(UnityGB.Emulator.pixels, 255u);
     foreach (int[] pixel in pixels)
         UnityGB.Emulator.pixels[pixel[1] * display.WIDTH + pixel[0]] = (uint)pixel[2];
