@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityGB;
-using UnityEngine.Rendering;                            
 
 [System.Serializable]
 public class Display2D_3D : MonoBehaviour

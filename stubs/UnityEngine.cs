@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Rendering { }
-
 namespace UnityEngine
 {
     public struct Vector3
