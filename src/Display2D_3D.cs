@@ -221,8 +221,6 @@ public class Display2D_3D : MonoBehaviour
             pos = _V_Camera.transform.position;
             // For example, _Y_Camera = 100 gives z = 800 - 220 = 580.
             pos.z = 800 - ( (144-_Y_Camera) * 5);
-            _V_Camera.transform.position = pos;
-            pos = _V_Camera.transform.position;
             pos.y = 0 ;
             _V_Camera.transform.position = pos;
 
@@ -231,8 +229,6 @@ public class Display2D_3D : MonoBehaviour
         {
             pos = _V_Camera.transform.position;
             pos.z = 260;
-            _V_Camera.transform.position = pos;
-            pos = _V_Camera.transform.position;
             pos.y = 400;
             _V_Camera.transform.position = pos;
         }
